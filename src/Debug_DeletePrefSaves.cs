@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Debug_DeletePrefSaves : MonoBehaviour {
+	public bool tutorialDoneOverride = true;
+
+}

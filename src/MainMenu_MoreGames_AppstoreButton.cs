@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class MainMenu_MoreGames_AppstoreButton : MonoBehaviour {
+
+	// URL link for the store
+	public string					url = "www.google.com";
+
+	void Start () {
+	}
+
+	// Open url
+	void OnClick(){
+		Application.OpenURL(url);
+	}
+}
