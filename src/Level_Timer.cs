@@ -34,7 +34,7 @@ public class Level_Timer : MonoBehaviour {
 	}
 
 	void Update () {
-		if (Player_Manager.Instance.gameState != Player_Manager.GameState.Playing) {
+		if (Player_Manager.Instance.gameState != GameState.Play) {
 			return;
 		}
 		// Subtracting frame seconds can push the value below zero before the check.

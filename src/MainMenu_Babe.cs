@@ -39,6 +39,7 @@ public class MainMenu_Babe : MonoBehaviour {
 		}
 
 		shopMenu.onHideMenu += HandleCloseShop;
+		shopMenu.onShowWeapon += ShowCurOutfit;
 	}
 	
 	// Unsubscribe
@@ -49,6 +50,7 @@ public class MainMenu_Babe : MonoBehaviour {
 		}
 
 		shopMenu.onHideMenu -= HandleCloseShop;
+		shopMenu.onShowWeapon -= ShowCurOutfit;
 	}
 
 	void OnDestroy(){

@@ -9,7 +9,7 @@ public class MainMenu_MoreGames_AppstoreButton : MonoBehaviour {
 	}
 
 	// Open url
-	void OnClick(){
+	public void OnClick(){
 		Application.OpenURL(url);
 	}
 }

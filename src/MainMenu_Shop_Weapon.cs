@@ -5,7 +5,7 @@ public class MainMenu_Shop_Weapon : MonoBehaviour
 	public GameObject weaponParent;
 	
 	public MainMenu_Shop_EquipWeapon equipButton;
-	public MainMenu_Shop_BuyWeapon buyButton;
+	public MainMenu_Shop_BuyBabeOutfit buyButton;
 	public Animation positionTween;
 
 	public int weaponID;

@@ -47,7 +47,7 @@ public class Player_Babe_Audio : MonoBehaviour
 	
 	void Update ()
     {
-        if (m_audio.isPlaying && Player_Manager.Instance.gameState != Player_Manager.GameState.Game)
+        if (m_audio.isPlaying && Player_Manager.Instance.gameState != GameState.Play)
         {
             m_audio.Stop();
         }

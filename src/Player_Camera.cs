@@ -112,10 +112,12 @@ public class Player_Camera : MonoBehaviour
 			if(_zoomed)
 			{
 				_targetFOV = m_curZoomFOV;
+				if(Player_BulletTime.Instance != null) Player_BulletTime.Instance.EnterBulletTime(zoomTime);
             }
             else
 			{
 				_targetFOV = _normalFOV;
+				if(Player_BulletTime.Instance != null) Player_BulletTime.Instance.ExitBulletTime(zoomTime);
 			}
 			
 			StartFOVLerp();

@@ -63,7 +63,7 @@ public class Player_Targeting : MonoBehaviour
 	void Update () 
 	{
 		
-		if (Player_Manager.Instance.gameState != Player_Manager.PlayerState.Playing)
+		if (Player_Manager.Instance.gameState != GameState.Play)
 			return;
 		
 		if (Input.touchCount > 0)

@@ -159,7 +159,7 @@ public class Player_Weapon_M40 : MonoBehaviour, IWeapon
             Player_Projectile_M40 projectile;
 
             // Takes the pool slot at the current index and moves the index on; once the index is
-            // past the end it restarts from slot 0.
+            // past the end it takes slot 0 and moves the index on to slot 1.
             if (_availableProjectile < _projectiles.Length)
             {
                 projectile = _projectiles[_availableProjectile];
@@ -169,6 +169,7 @@ public class Player_Weapon_M40 : MonoBehaviour, IWeapon
             {
                 _availableProjectile = 0;
                 projectile = _projectiles[_availableProjectile];
+                _availableProjectile++;
             }
 
             //aim direction correction - change muzzle first

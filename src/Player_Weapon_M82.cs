@@ -160,7 +160,7 @@ public class Player_Weapon_M82 : MonoBehaviour, IWeapon
             Player_Projectile_M82 projectile;
 
             // Uses the slot at the current index and then advances the index; past the last slot
-            // the index goes back to 0.
+            // it uses slot 0 and advances the index to slot 1.
             if (_availableProjectile < _projectiles.Length)
             {
                 projectile = _projectiles[_availableProjectile];
@@ -170,6 +170,7 @@ public class Player_Weapon_M82 : MonoBehaviour, IWeapon
             {
                 _availableProjectile = 0;
                 projectile = _projectiles[_availableProjectile];
+                _availableProjectile++;
             }
 
             //aim direction correction - change muzzle first

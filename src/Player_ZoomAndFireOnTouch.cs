@@ -41,12 +41,13 @@ public class Player_ZoomAndFireOnTouch : MonoBehaviour
 	}
 	void Start () 
 	{
+		Level_Manager.Instance.onLevelLoaded += HandleLevelLoaded;
 	}
 	
 	// Update is called once per frame
 	void Update () 
 	{
-		if (Player_Manager.Instance.gameState != Player_Manager.PlayerState.Playing)
+		if (Player_Manager.Instance.gameState != GameState.Play)
 			return;
 		
 		if (_touchID == -1)

@@ -1,0 +1,1 @@
+public enum Audio_HitSurfaceType { Enemy, EnemyHead, Concrete, Wood, Metal, Dirt }

@@ -1,0 +1,1 @@
+public enum EnemyAnimationState { Walk, Run, Hit }

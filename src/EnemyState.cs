@@ -1,0 +1,1 @@
+public enum EnemyState { Dead, Spawn, MoveToFence, AttackFence, Move, Attack, Hit }

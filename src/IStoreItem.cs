@@ -1,0 +1,6 @@
+public interface IStoreItem
+{
+    void SetBuyButton();
+    string GetProductID();
+    void UnlockProduct();
+}
