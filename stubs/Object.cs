@@ -96,7 +96,7 @@ namespace UnityEngine
 		public bool activeSelf { get { return m_activeSelf; } }
 		public bool activeInHierarchy
 		{
-			get { return m_activeSelf && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy); }
+			get { return m_activeSelf && ((object)m_transform.m_parent == null || m_transform.parent.gameObject.activeInHierarchy); }
 		}
 		internal bool InScene { get { return !m_destroyed && !m_transform.root.gameObject.m_isAsset; } }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Prime31 Google in-app billing plug-in (namespace Prime31). No store is reached:
-// each request is answered on a later frame, and always unpaid: a purchase fails and an
+// each request is answered a second later, and always unpaid: a purchase fails and an
 // inventory query finds no purchases.
 using System;
 using System.Collections.Generic;
@@ -37,16 +37,19 @@ namespace Prime31
 
 	public static class GoogleIAB
 	{
+		// Seconds the store takes to answer.
+		const float Latency = 1f;
+
 		public static void init(string publicKey) { }
 
 		public static void purchaseProduct(string sku)
 		{
-			Engine.Later(() => GoogleIABManager.PurchaseFailed("purchase of " + sku + " not paid", 1));
+			Engine.Later(Latency, () => GoogleIABManager.PurchaseFailed("purchase of " + sku + " not paid", 1));
 		}
 
 		public static void queryInventory(string[] skus)
 		{
-			Engine.Later(() => GoogleIABManager.InventoryFound(new List<GooglePurchase>(), new List<GoogleSkuInfo>()));
+			Engine.Later(Latency, () => GoogleIABManager.InventoryFound(new List<GooglePurchase>(), new List<GoogleSkuInfo>()));
 		}
 	}
 }

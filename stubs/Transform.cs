@@ -25,7 +25,7 @@ namespace UnityEngine
 		{
 			Vector3 pos = position, scale = lossyScale;
 			Quaternion rot = rotation;
-			if (m_parent != null) m_parent.m_children.Remove(this);
+			if ((object)m_parent != null) m_parent.m_children.Remove(this);
 			m_parent = p;
 			if (p != null) p.m_children.Add(this);
 			if (worldPositionStays)
@@ -46,13 +46,13 @@ namespace UnityEngine
 			t.localPosition = localPosition;
 			t.localRotation = localRotation;
 			t.localScale = localScale;
-			if (m_parent != null) m_parent.m_children[m_parent.m_children.IndexOf(this)] = t;
+			if ((object)m_parent != null) m_parent.m_children[m_parent.m_children.IndexOf(this)] = t;
 			foreach (Transform c in m_children) c.m_parent = t;
 			m_go.m_components[m_go.m_components.IndexOf(this)] = t;
 			m_go.m_transform = t;
 		}
 
-		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
+		public Transform root { get { return (object)m_parent == null ? this : m_parent.root; } }
 		public int childCount { get { return m_children.Count; } }
 		public Transform GetChild(int index) { return m_children[index]; }
 		public Transform Find(string n)
@@ -63,17 +63,17 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return m_parent == null ? localPosition : m_parent.TransformPoint(localPosition); }
-			set { localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
+			get { return (object)m_parent == null ? localPosition : m_parent.TransformPoint(localPosition); }
+			set { localPosition = (object)m_parent == null ? value : m_parent.InverseTransformPoint(value); }
 		}
 		public Quaternion rotation
 		{
-			get { return m_parent == null ? localRotation : m_parent.rotation * localRotation; }
-			set { localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
+			get { return (object)m_parent == null ? localRotation : m_parent.rotation * localRotation; }
+			set { localRotation = (object)m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
 		}
 		public Vector3 lossyScale
 		{
-			get { return m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale); }
+			get { return (object)m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale); }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles
