@@ -62,7 +62,7 @@ public static partial class Scenes
 		// Zones: target, alarm, score and goo.
 		GameObject target = Zone("TargetZone", new Vector3(0, 1, 4), new Vector3(40, 2, 8));
 		Kit.Add<Level_EnemyTargetTrigger>(target);
-		GameObject alarmGo = Zone("AlarmZone", new Vector3(0, 1, 12), new Vector3(40, 2, 6));
+		GameObject alarmGo = Zone("AlarmZone", new Vector3(0, 1, 5), new Vector3(12, 2, 6));
 		Level_ZombieAlarmTrigger alarm = Kit.Add<Level_ZombieAlarmTrigger>(alarmGo);
 		Kit.Audio(alarmGo, Kit.Sound("alarm", 2f), true);
 		Level_SoundSource alarmSound = Kit.Add<Level_SoundSource>(alarmGo);
@@ -495,6 +495,16 @@ public static partial class Scenes
 		GameObject model = Kit.Obj("Model", go.transform);
 		Transform head = Skeleton(model, false);
 		health.modelMesh = model.transform;
+		// The model's legacy animation follows the zombie's state; its steps kick up dust.
+		Animation legacy = Kit.Add<Animation>(model);
+		legacy.playAutomatically = false;
+		Enemy_Animator legacyAnimator = Kit.Add<Enemy_Animator>(go);
+		legacyAnimator.modelMesh = model.transform;
+		legacyAnimator.moveAnimation = Kit.Clip("shamble", 1f, true, (0.1f, "Play", 0), (0.6f, "Stop", 0));
+		legacyAnimator.hitAnimations = new[] { Kit.Clip("flinch", 0.6f) };
+		legacy.AddClip(legacyAnimator.moveAnimation, "shamble");
+		legacy.AddClip(legacyAnimator.hitAnimations[0], "flinch");
+		Kit.Add<Enemy_Animator_PlayParticles>(model).particles = new[] { Kit.Add<ParticleSystem>(Kit.Obj("FootDust", model.transform)) };
 		health.normalRagdoll = kind == 3 ? Ragdoll<Enemy_Ragdoll_BigZombie>(name + "Ragdoll", true) : Ragdoll<Enemy_Ragdoll>(name + "Ragdoll", false);
 		health.explosiveRagdoll = Ragdoll<Enemy_Ragdoll_Exploding>(name + "Blown", false);
 

@@ -5,6 +5,13 @@ public class Player_Babe_Ragdoll : Enemy_Ragdoll
 {
 	public Renderer modelRenderer;
 
+	// Shown for the first time when the babe is caught: it leaves her hierarchy, so hiding her
+	// doesn't hide it.
+	void Awake()
+	{
+		transform.parent = null;
+	}
+
 	public void DisableRagdoll()
 	{
 		gameObject.SetActive(false);

@@ -98,8 +98,6 @@ namespace UnityEngine
 		public void SetTrigger(int id) { m_triggers.Add(id); }
 		public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
 		public void ResetTrigger(int id) { m_triggers.Remove(id); }
-		public float GetFloat(string name) { float v; return m_params.TryGetValue(StringToHash(name), out v) ? v : 0f; }
-		public bool GetBool(string name) { return GetFloat(name) != 0f; }
 
 		public void Play(string stateName) { Enter(stateName, null); }
 

@@ -94,7 +94,6 @@ namespace UnityEngine
 		// Where the log goes; the host prints it.
 		public static Action<string> output = Console.WriteLine;
 		public static void Log(object message) { output(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log("Warning: " + message); }
 		public static void LogError(object message) { Log("Error: " + message); }
 	}
 

@@ -28,6 +28,12 @@ public static class Play
 		return host;
 	}
 
+	// The health script of the zombie of that name (every wave's zombies are in the list).
+	public static Enemy_Health Zombie(string name)
+	{
+		return Enemy_Manager.Instance.healthScripts.Find(h => h.name == name);
+	}
+
 	// The centre of the screen, where the scope points.
 	public const string Centre = "tap 480 320";
 }
