@@ -70,16 +70,6 @@ public static class See
 		throw new Xunit.Sdk.XunitException("not reached in " + max + " s:\n" + Show(h));
 	}
 
-	// A level wave as Play.Wave, with more saved data.
-	public static Host Wave(int wave, int weapon, params (string, int)[] more)
-	{
-		Host h = Play.Start(Scenes.LevelA, more.Concat(new[] { ("3_last_unlocked_event_id", wave), ("equiped_weapon_id", weapon), ("unlocked_weapon_id" + weapon, 1), ("tutorial_done", 1) }).ToArray());
-		h.Frames(2);
-		h.Run("click Wave" + (wave + 1));
-		h.Wait(3);
-		return h;
-	}
-
 	// Waits for the zombie to show on the centre line and shoots it in the head.
 	public static void Headshot(Host h, string zombie = "Zombie")
 	{

@@ -61,7 +61,7 @@ public class JobsLevel
 		for (int i = 0; i < 5; i++) h.Run("swipe 950 320 490 320");
 		Assert.Equal(-45, See.Look(See.Show(h)).y, 1);
 
-		h = See.Wave(0, 0, ("settings_sensitivity", 10));
+		h = Play.Wave(0, 0, ("settings_sensitivity", 10));
 		h.Run("swipe 700 320 600 320");
 		Assert.Equal(-5, See.Look(See.Show(h)).y, 1);
 
@@ -152,7 +152,7 @@ public class JobsLevel
 	[Fact]
 	public void Job16_WinMenuCountsScoreSavesStarsMedalsUnlockAndLeaves()
 	{
-		Host h = See.Wave(0, 0, ("level_3_event_0_score_", 500));
+		Host h = Play.Wave(0, 0, ("level_3_event_0_score_", 500));
 		h.Run(Play.Centre);
 		h.Wait(1.1f);
 		h.Run(Play.Centre);

@@ -1,6 +1,7 @@
 // Starts the game through the host as a player would, each test with its own PlayerPrefs file.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -17,11 +18,11 @@ public static class Play
 		return host;
 	}
 
-	// A level scene (3) with waves up to `wave` unlocked and the given weapon, the wave chosen
-	// from the level select and its zombies on their way.
-	public static Host Wave(int wave, int weapon = 0)
+	// A level scene (3) with waves up to `wave` unlocked and the given weapon (and more saved
+	// data), the wave chosen from the level select and its zombies on their way.
+	public static Host Wave(int wave, int weapon = 0, params (string key, int value)[] more)
 	{
-		Host host = Start(Scenes.LevelA, ("3_last_unlocked_event_id", wave), ("equiped_weapon_id", weapon), ("unlocked_weapon_id" + weapon, 1), ("tutorial_done", 1));
+		Host host = Start(Scenes.LevelA, more.Concat(new[] { ("3_last_unlocked_event_id", wave), ("equiped_weapon_id", weapon), ("unlocked_weapon_id" + weapon, 1), ("tutorial_done", 1) }).ToArray());
 		host.Frames(2);
 		host.Run("click Wave" + (wave + 1));
 		host.Wait(3);
