@@ -1,1 +1,1 @@
-public enum Audio_HitSurfaceType { Enemy, EnemyHead, Concrete, Wood, Metal, Dirt }
+public enum Audio_HitSurfaceType { Enemy, EnemyHead, Concrete, Wood }

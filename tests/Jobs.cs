@@ -334,7 +334,7 @@ public class Jobs
 		Assert.Equal(Scenes.LoadScreenA, See.Scene(h));
 		Assert.Equal("Bise", See.Text(s, "WeaponName"));
 		Assert.Equal(new[] { "WeaponSpriteBise" }, See.Pictures(s).Where(p => p.StartsWith("WeaponSprite")));
-		Assert.Single(See.Pictures(s).Where(p => p.StartsWith("BabeSprite")));
+		Assert.Single(See.Pictures(s), p => p.StartsWith("BabeSprite"));
 		Assert.Null(See.Text(s, "TapToPlay"));
 		h.Wait(3.5f);
 		s = See.Show(h);
