@@ -137,6 +137,4 @@ public static class Kit
 
 	// Adds a caption under a button, as a child Text the host's click can also find it by.
 	public static Text Caption(Button b, string text) { return Label(b.name + "Label", b.transform, text); }
-
-	public static T[] Array<T>(params T[] items) { return items; }
 }

@@ -15,7 +15,7 @@ public static partial class Scenes
 		// Managers first: Level_Manager's Awake spawns the babe.
 		GameObject managers = Kit.Obj("Managers");
 		Level_Manager level = Kit.Add<Level_Manager>(managers);
-		Player_Manager player = Kit.Add<Player_Manager>(managers);
+		Kit.Add<Player_Manager>(managers);
 		Kit.Add<Enemy_Manager>(managers);
 		Level_Timer timer = Kit.Add<Level_Timer>(managers);
 		Kit.Add<CinematicFrameRate>(managers);
@@ -65,7 +65,7 @@ public static partial class Scenes
 		GameObject alarmGo = Zone("AlarmZone", new Vector3(0, 1, 5), new Vector3(12, 2, 6));
 		Level_ZombieAlarmTrigger alarm = Kit.Add<Level_ZombieAlarmTrigger>(alarmGo);
 		Kit.Audio(alarmGo, Kit.Sound("alarm", 2f), true);
-		Level_SoundSource alarmSound = Kit.Add<Level_SoundSource>(alarmGo);
+		Kit.Add<Level_SoundSource>(alarmGo);
 		GameObject scoreZone = Zone("ScoreZone", new Vector3(0, 1, 30), new Vector3(40, 2, 2));
 		Kit.Add<Level_ScoreController>(scoreZone);
 		Kit.Add<Player_ScoreController>(scoreZone);
@@ -100,7 +100,6 @@ public static partial class Scenes
 		Player_BulletTime bulletTime = Kit.Add<Player_BulletTime>(rig);
 		level.targeting = targeting;
 
-		ingame.scopeTexture = null;
 		Text score = Kit.Label("Score", hud.transform, "0");
 		HUD_ScoreText scoreText = Kit.Add<HUD_ScoreText>(score.gameObject);
 		scoreText.scoreText = score;

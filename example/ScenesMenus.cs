@@ -42,7 +42,7 @@ public static partial class Scenes
 		MainMenu_Menu mainMenu = Kit.Add<MainMenu_Menu>(menuRoot);
 		MainMenu_Settings settings = Kit.Add<MainMenu_Settings>(menuRoot);
 		GameObject menuPanel = Kit.Panel("MainMenuPanel", menuRoot.transform);
-		mainMenu.menuParents = Kit.Array(menuPanel);
+		mainMenu.menuParents = new[] { menuPanel };
 		Kit.Label("MenuTitle", menuPanel.transform, "main menu");
 		settings.musicAudio = music;
 		Button musicButton = Kit.Btn("MusicButton", menuPanel.transform, 800, 80, () => settings.OnMusicButton());
@@ -84,7 +84,7 @@ public static partial class Scenes
 		GameObject shopRoot = Kit.Obj("Shop");
 		MainMenu_Shop_Menu shop = Kit.Add<MainMenu_Shop_Menu>(shopRoot);
 		GameObject shopPanel = Kit.Panel("ShopPanel", shopRoot.transform);
-		shop.shopParents = Kit.Array(shopPanel);
+		shop.shopParents = new[] { shopPanel };
 		shop.babeAudio = babeAudio;
 		shop.betterWeaponClips = Kit.Sounds("babe_better_weapon", 3, 1.5f);
 		shop.outfitClips = Kit.Sounds("babe_nice_outfit", 3, 1.5f);
@@ -197,8 +197,8 @@ public static partial class Scenes
 		{
 			purchase.weapons[i - 1] = new StoreItem_Weapon { productID = "weapon_" + MenuWeaponNames[i].ToLowerInvariant(), weapon = weapons[i] };
 		}
-		purchase.levels = Kit.Array(new StoreItem_Level { productID = "level_b", level = levelB });
-		purchase.outfits = Kit.Array(new StoreItem_Babe { productID = "outfit_1", babe = outfits[1] });
+		purchase.levels = new[] { new StoreItem_Level { productID = "level_b", level = levelB } };
+		purchase.outfits = new[] { new StoreItem_Babe { productID = "outfit_1", babe = outfits[1] } };
 
 		// Quit dialog, toggled by Escape.
 		GameObject quitRoot = Kit.Obj("Quit");
