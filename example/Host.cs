@@ -128,7 +128,7 @@ public class Host
 		Frames(1);
 	}
 
-	// What a player sees: the scene, the texts, the buttons and what the camera shows.
+	// What a player sees and hears: the scene, the texts, the buttons, the sounds and what the camera shows.
 	public string Show()
 	{
 		StringBuilder s = new StringBuilder();
@@ -140,6 +140,8 @@ public class Host
 		s.AppendLine("buttons: " + string.Join(", ", Buttons().Select(b => b.name).Concat(GUI.buttons.Select(b => b.Value))));
 		IEnumerable<Image> pictures = UnityEngine.Object.FindObjectsOfType(typeof(Image)).Cast<Image>().Where(i => i.isActiveAndEnabled && i.GetComponent<Button>() == null);
 		s.AppendLine("pictures: " + string.Join(", ", pictures.Select(i => i.name)));
+		IEnumerable<AudioSource> heard = UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>().Where(a => a.isPlaying && !a.mute);
+		s.AppendLine("hears: " + string.Join(", ", heard.Select(a => a.name + " " + a.clip.name)));
 		foreach (string label in GUI.labels) s.AppendLine("label: " + label);
 		Camera cam = Camera.main;
 		if (cam != null)

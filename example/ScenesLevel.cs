@@ -40,7 +40,7 @@ public static partial class Scenes
 		fence.killClip = Kit.Clip("fence_kill", 1f);
 		foreach (AnimationClip c in fence.hitClips) fence.fenceAnimator.AddClip(c, c.name);
 		fence.fenceAnimator.AddClip(fence.killClip, fence.killClip.name);
-		fence.fenceAudio = Kit.Audio(fenceGo);
+		fence.fenceAudio = Sfx(fenceGo);
 		fence.hitAudioClips = Kit.Sounds("fence_hit", 2, 0.4f);
 		fence.killAudioClip = Kit.Sound("fence_break", 1f);
 		fence.offMeshLinks = new[] { Kit.Add<OffMeshLink>(Kit.Obj("FenceLink", fenceGo.transform)) };
@@ -64,8 +64,7 @@ public static partial class Scenes
 		Kit.Add<Level_EnemyTargetTrigger>(target);
 		GameObject alarmGo = Zone("AlarmZone", new Vector3(0, 1, 5), new Vector3(12, 2, 6));
 		Level_ZombieAlarmTrigger alarm = Kit.Add<Level_ZombieAlarmTrigger>(alarmGo);
-		Kit.Audio(alarmGo, Kit.Sound("alarm", 2f), true);
-		Kit.Add<Level_SoundSource>(alarmGo);
+		Sfx(alarmGo, Kit.Sound("alarm", 2f), true);
 		GameObject scoreZone = Zone("ScoreZone", new Vector3(0, 1, 30), new Vector3(40, 2, 2));
 		Kit.Add<Level_ScoreController>(scoreZone);
 		Kit.Add<Player_ScoreController>(scoreZone);
@@ -110,7 +109,7 @@ public static partial class Scenes
 		Text timerText = Kit.Label("Timer", hud.transform, tutorial ? "0:30" : "1:00");
 		HUD_Timer hudTimer = Kit.Add<HUD_Timer>(timerText.gameObject);
 		hudTimer.timer = timerText;
-		hudTimer.soundSource = Kit.Audio(Kit.Obj("TimerBeep", hud.transform), Kit.Sound("beep", 1f));
+		hudTimer.soundSource = Sfx(Kit.Obj("TimerBeep", hud.transform), Kit.Sound("beep", 1f));
 		hudTimer.scaleColorAnimator = Kit.Tween(timerText.gameObject, "timer_pulse", 1f);
 		timer.timerGUI = hudTimer;
 		HUD_BulletTime bulletHud = Kit.Add<HUD_BulletTime>(Kit.Obj("BulletTime", hud.transform));
@@ -141,7 +140,7 @@ public static partial class Scenes
 		combo.comboCounter = Kit.Label("ComboCount", comboPanel.transform, "1");
 		combo.comboSlider = Kit.Picture("ComboSlider", comboPanel.transform);
 		combo.ingameGUI = ingame;
-		combo.excellentSoundSource = Kit.Audio(Kit.Obj("ExcellentSound", rig.transform));
+		combo.excellentSoundSource = Sfx(Kit.Obj("ExcellentSound", rig.transform));
 		combo.excellentLabel = Kit.Label("Excellent", canvas.transform);
 		combo.excellentTexts = new[] { "excellent", "awesome", "unstoppable" };
 		combo.excellentClips = new Player_ComboController.ExcellentClips[3];
@@ -225,8 +224,8 @@ public static partial class Scenes
 			win.starsBG[i] = Kit.Picture("WinStarSlot" + (i + 1), winPanel.transform);
 			win.menuStars[i] = Kit.Picture("MenuStar" + (i + 1), winPanel.transform);
 		}
-		win.starsSoundSource = Kit.Audio(Kit.Obj("StarsSound", win.transform), Kit.Sound("star", 0.5f));
-		Kit.Audio(win.gameObject, Kit.Sound("score_tick", 0.1f));
+		win.starsSoundSource = Sfx(Kit.Obj("StarsSound", win.transform), Kit.Sound("star", 0.5f));
+		Sfx(win.gameObject, Kit.Sound("score_tick", 0.1f));
 		win.accuracyMedal = Kit.Picture("AccuracyMedal", winPanel.transform);
 		win.efficiencyMedal = Kit.Picture("EfficiencyMedal", winPanel.transform);
 		win.accuracyMedalAchievementID = "accuracy_medals";
@@ -265,7 +264,7 @@ public static partial class Scenes
 		level.winMenu = win;
 		level.inGameGUI = ingame;
 
-		// Sound: music, horde, seagulls, hit sounds.
+		// Sound: music, horde, seagulls, hit sounds. Every source but the music's is a sound effect.
 		GameObject musicGo = Kit.Obj("Music");
 		Level_MusicPlayer musicPlayer = Kit.Add<Level_MusicPlayer>(musicGo);
 		musicPlayer.startTheme = Kit.Sound("start_theme", 20f);
@@ -275,21 +274,18 @@ public static partial class Scenes
 		Kit.Audio(musicGo);
 		Kit.Add<Level_MusicSource>(musicGo);
 		GameObject horde = Kit.Obj("Horde");
-		Kit.Audio(horde, Kit.Sound("horde", 10f));
+		Sfx(horde, Kit.Sound("horde", 10f));
 		Kit.Add<Level_AudioZombieHorde>(horde);
-		Kit.Add<Level_SoundSource>(horde);
 		GameObject gulls = Kit.Obj("Seagulls", null, 0, 20, 50);
 		Level_Seagull_Audio seagulls = Kit.Add<Level_Seagull_Audio>(gulls);
-		seagulls.flyAudio = Kit.Audio(gulls);
+		seagulls.flyAudio = Sfx(gulls);
 		seagulls.flyClips = Kit.Sounds("seagull", 3, 1.2f);
-		Kit.Add<Level_SoundSource>(gulls);
 		GameObject hits = Kit.Obj("HitSounds");
 		Player_Weapon_SoundEffects hitSounds = Kit.Add<Player_Weapon_SoundEffects>(hits);
-		Kit.Audio(hits);
+		Sfx(hits);
 		hitSounds.surfaces = new Audio_HitSurface[4];
 		Audio_HitSurfaceType[] surfaceTypes = { Audio_HitSurfaceType.Enemy, Audio_HitSurfaceType.EnemyHead, Audio_HitSurfaceType.Concrete, Audio_HitSurfaceType.Wood };
 		for (int i = 0; i < 4; i++) hitSounds.surfaces[i] = new Audio_HitSurface { type = surfaceTypes[i], clips = Kit.Sounds("hit_" + surfaceTypes[i], 2, 0.3f) };
-		Kit.Add<Level_SoundSource>(hits);
 
 		// Babe: a prefab per outfit, spawned by Level_Manager; hiding points behind the fence.
 		Player_Babe_Spawner babes = Kit.Add<Player_Babe_Spawner>(Kit.Obj("BabeSpawner"));
@@ -297,8 +293,8 @@ public static partial class Scenes
 		babes.spawnPoint = Kit.Obj("BabeStart", null, 0, 0, 2).transform;
 		babes.hidingPoints = new[]
 		{
-			new Player_Babe_Controller.HidingPoint { hidingPosTransform = Kit.Obj("HideLeft", null, -3, 0, 5).transform, time = 20f, coverAnimBlend = new Vector2(0.2f, 1f) },
-			new Player_Babe_Controller.HidingPoint { hidingPosTransform = Kit.Obj("HideRight", null, 3, 0, 5).transform, time = 20f, coverAnimBlend = new Vector2(0.8f, 1f) }
+			new Player_Babe_Controller.HidingPoint { hidingPosTransform = Kit.Obj("HideLeft", null, -3, 0, 5).transform, time = 30f, coverAnimBlend = new Vector2(0.2f, 1f) },
+			new Player_Babe_Controller.HidingPoint { hidingPosTransform = Kit.Obj("HideRight", null, 3, 0, 5).transform, time = 30f, coverAnimBlend = new Vector2(0.8f, 1f) }
 		};
 		babes.alarmTrigger = alarm;
 		babes.focusButton = focus;
@@ -466,7 +462,7 @@ public static partial class Scenes
 		NavMeshAgent agent = go.GetComponent<NavMeshAgent>();
 		agent.speed = 2f;
 		agent.stoppingDistance = 0.5f;
-		Kit.Audio(go);
+		Sfx(go);
 
 		Animator anim = go.GetComponent<Animator>();
 		anim.defaultState = "walk";
@@ -531,7 +527,7 @@ public static partial class Scenes
 			jerry.healthScript = health;
 			jerry.jerryCanColliders = new[] { canCollider };
 			jerry.explosionPrefab = Kit.Prefab("JerryCanExplosion");
-			Kit.Audio(jerry.explosionPrefab, Kit.Sound("explosion", 2f)).playOnAwake = false;
+			Sfx(jerry.explosionPrefab, Kit.Sound("explosion", 2f)).playOnAwake = false;
 			Level_ExplosionSimple blast = Kit.Add<Level_ExplosionSimple>(jerry.explosionPrefab);
 			blast.explosionLayers = EnemyMask;
 			blast.ragdollLayers = RagdollMask;
@@ -566,7 +562,7 @@ public static partial class Scenes
 		anim.AddTransition("cover", "cover");
 		anim.AddTransition("scared", "scared", true);
 		Player_Babe_Audio voice = Kit.Add<Player_Babe_Audio>(go);
-		Kit.Audio(go);
+		Sfx(go);
 		voice.states = new Player_Babe_Audio.AudioClipState[4];
 		for (int i = 0; i < 4; i++) voice.states[i] = new Player_Babe_Audio.AudioClipState { state = (Player_Babe_Audio.AudioState)i, clips = Kit.Sounds("babe_" + (Player_Babe_Audio.AudioState)i, 2, 1f) };
 		babe.babeAudio = voice;
@@ -589,7 +585,7 @@ public static partial class Scenes
 	static GameObject Explosion(string name)
 	{
 		GameObject go = Kit.Prefab(name);
-		Kit.Audio(go, Kit.Sound("blast", 1.5f));
+		Sfx(go, Kit.Sound("blast", 1.5f));
 		Level_BiseProjectileExplosion blast = Kit.Add<Level_BiseProjectileExplosion>(go);
 		blast.particles = new[] { Kit.Add<ParticleSystem>(Kit.Obj("Smoke", go.transform)) };
 		blast.enemyLayers = EnemyMask;
@@ -602,6 +598,7 @@ public static partial class Scenes
 	{
 		GameObject go = Kit.Prefab(name);
 		W weapon = Kit.Add<W>(go);
+		Sfx(go);
 		Transform muzzle = Kit.Obj("Muzzle", go.transform, 0, -0.05f, 0.6f).transform;
 		GameObject tracerGo = Kit.Obj("Tracer", go.transform);
 		Kit.Add<LineRenderer>(tracerGo);
@@ -643,6 +640,13 @@ public static partial class Scenes
 		Set(projectile, "enemyLayers", (LayerMask)(EnemyMask | HeadMask));
 		if (explosion != null) Set(projectile, "explosionPrefab", explosion);
 		return go;
+	}
+
+	// A sound effect's source, which the pause menu's sound toggle mutes.
+	static AudioSource Sfx(GameObject go, AudioClip clip = null, bool loop = false)
+	{
+		Kit.Add<Level_SoundSource>(go);
+		return Kit.Audio(go, clip, loop);
 	}
 
 	static void Set(object target, string field, object value)

@@ -29,7 +29,7 @@ public class JobsLevel
 		string first = See.Show(h);
 		Assert.True(See.Dist(first, "Babe") > 0);
 		Assert.True(See.Look(first).y < -10);
-		h.Wait(25);
+		h.Wait(30);
 		h.Run("click Focus");
 		h.Wait(1.5f);
 		string later = See.Show(h);
@@ -156,31 +156,44 @@ public class JobsLevel
 		h.Run(Play.Centre);
 		h.Wait(1.1f);
 		h.Run(Play.Centre);
-		See.Until(h, s => See.Text(s, "WinScore") != null, 62);
-		Assert.True(int.Parse(See.Text(See.Show(h), "WinScore")) < 100);
+		Guard(h, s => See.Text(s, "WinScore") != null);
+		Assert.True(int.Parse(See.Text(See.Show(h), "WinScore")) < 120);
 		h.Wait(2.5f);
 		string w = See.Show(h);
-		Assert.Equal("100", See.Text(w, "WinScore"));
+		Assert.Equal("120", See.Text(w, "WinScore"));
 		Assert.Equal("500", See.Text(w, "WinHighScore"));
 		Assert.Equal("2", See.Text(w, "WinBestCombo"));
-		Assert.Equal("100%", See.Text(w, "WinHeadshots"));
-		Assert.Equal("50%", See.Text(w, "WinAccuracy"));
+		Assert.Equal("33%", See.Text(w, "WinHeadshots"));
+		Assert.Equal("83%", See.Text(w, "WinAccuracy"));
 		Assert.Equal("level 1", See.Text(w, "WinLevelName"));
 		string[] pics = See.Pictures(w);
 		Assert.Contains("MenuStar1", pics);
 		Assert.DoesNotContain("MenuStar2", pics);
-		Assert.Contains("EfficiencyMedal", pics);
-		Assert.DoesNotContain("AccuracyMedal", pics);
+		Assert.Contains("AccuracyMedal", pics);
+		Assert.DoesNotContain("EfficiencyMedal", pics);
 		Assert.Equal(1, PlayerPrefs.GetInt("level_3_event_0_stars_"));
 		Assert.Equal(500, PlayerPrefs.GetInt("level_3_event_0_score_"));
 		Assert.Equal(1, PlayerPrefs.GetInt("3_last_unlocked_event_id"));
-		Assert.Equal(1, PlayerPrefs.GetInt("level_3_event_0_efficiency_medal"));
-		Assert.False(PlayerPrefs.HasKey("level_3_event_0_accuracy_medal"));
+		Assert.Equal(1, PlayerPrefs.GetInt("level_3_event_0_accuracy_medal"));
+		Assert.False(PlayerPrefs.HasKey("level_3_event_0_efficiency_medal"));
 		h.Run("click WinMainMenu");
 		Assert.Equal(Scenes.MainMenu, See.Scene(h));
 	}
 
-	static void Win(Host h) { See.Until(h, s => See.Buttons(s).Contains("Retry"), 65); }
+	static void Win(Host h) { Guard(h, s => See.Buttons(s).Contains("Retry")); }
+
+	// Once the recoil has settled, aims low and shoots each zombie that nears the fence in the
+	// body (10 points a kill), so that none reaches the babe, until done.
+	static void Guard(Host h, System.Func<string, bool> done)
+	{
+		h.Wait(1.5f);
+		h.Run("swipe 700 380 700 320");
+		See.Until(h, s =>
+		{
+			if (See.Dist(s, "Zombie") is > 0 and < 16) h.Run(Play.Centre);
+			return done(s);
+		}, 65);
+	}
 
 	// Shoots every zombie that shows on the centre line until the wave is won.
 	static void PlayOut(Host h)
@@ -257,6 +270,10 @@ public class JobsLevel
 		Assert.True(See.Dist(caught, "Babe") > 0, "the camera turns to her ragdoll:\n" + caught);
 		// Five seconds of the kill cutscene, slowed by the bullet time its zoom starts.
 		Assert.InRange(See.Until(h, s => See.Text(s, "GameOverTitle") != null, 25), 5, 20);
+
+		// Wave 1 left alone: the zombie breaks the fence late in the wave and still catches her.
+		h = Play.Wave(0);
+		Assert.InRange(See.Until(h, s => See.Text(s, "GameOverTitle") != null, 70), 40, 70);
 	}
 
 	[Fact]
@@ -282,7 +299,8 @@ public class JobsLevel
 		Assert.Equal(0, PlayerPrefs.GetInt("settings_music", 1) + PlayerPrefs.GetInt("settings_sound", 1));
 		Assert.Equal(7, PlayerPrefs.GetInt("settings_sensitivity"));
 		Assert.True(See.Get<AudioSource>("Music").mute);
-		Assert.True(See.Get<AudioSource>("Horde").mute);
+		Assert.All(Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>(), a => Assert.True(a.mute, a.name));
+		Assert.True(See.Get<AudioSource>("M40(Clone)").mute);
 		h.Run("click Resume");
 		Assert.Equal(1, Time.timeScale);
 		Assert.Contains("Zoom", See.Buttons(See.Show(h)));
@@ -364,6 +382,7 @@ public class JobsLevel
 		AudioSource music = See.Get<AudioSource>("Music"), horde = See.Get<AudioSource>("Horde");
 		AudioSource babe = See.Get<AudioSource>("Babe0(Clone)");
 		Assert.Equal("start_theme", music.clip.name);
+		Assert.Contains("Music start_theme", See.Show(h).Split('\n').First(l => l.StartsWith("hears: ")));
 		Assert.True(music.isPlaying && horde.isPlaying && horde.volume == 1);
 		h.Run(Play.Centre);
 		h.Wait(0.8f);
