@@ -527,7 +527,7 @@ public static partial class Scenes
 			jerry.healthScript = health;
 			jerry.jerryCanColliders = new[] { canCollider };
 			jerry.explosionPrefab = Kit.Prefab("JerryCanExplosion");
-			Sfx(jerry.explosionPrefab, Kit.Sound("explosion", 2f)).playOnAwake = false;
+			Sfx(jerry.explosionPrefab, Kit.Sound("explosion", 2f));
 			Level_ExplosionSimple blast = Kit.Add<Level_ExplosionSimple>(jerry.explosionPrefab);
 			blast.explosionLayers = EnemyMask;
 			blast.ragdollLayers = RagdollMask;

@@ -24,6 +24,7 @@ public static class See
 
 	public static string[] Buttons(string show) { return List(show, "buttons"); }
 	public static string[] Pictures(string show) { return List(show, "pictures"); }
+	public static string[] Heard(string show) { return List(show, "hears"); }
 
 	static string[] List(string show, string key)
 	{

@@ -195,16 +195,6 @@ public class JobsLevel
 		}, 65);
 	}
 
-	// Shoots every zombie that shows on the centre line until the wave is won.
-	static void PlayOut(Host h)
-	{
-		See.Until(h, s =>
-		{
-			if (See.Dist(s, "Zombie") > 12) h.Run(Play.Centre);
-			return See.Buttons(s).Contains("Retry");
-		}, 70);
-	}
-
 	[Fact]
 	public void Job17_WinMenuNextRetryAndBetterWeaponPopup()
 	{
@@ -242,7 +232,7 @@ public class JobsLevel
 		s = See.Show(h);
 		Assert.Equal("level 1", See.Text(s, "LevelName"));
 		Assert.Null(See.Text(s, "BetterWeaponName"));
-		PlayOut(h);
+		Win(h);
 		h.Run("click Next");
 		Assert.Equal("level 2", See.Text(See.Show(h), "LevelName"));
 		See.Until(h, x => See.Dist(x, "HelmetZombie") > 0, 4);
@@ -382,7 +372,7 @@ public class JobsLevel
 		AudioSource music = See.Get<AudioSource>("Music"), horde = See.Get<AudioSource>("Horde");
 		AudioSource babe = See.Get<AudioSource>("Babe0(Clone)");
 		Assert.Equal("start_theme", music.clip.name);
-		Assert.Contains("Music start_theme", See.Show(h).Split('\n').First(l => l.StartsWith("hears: ")));
+		Assert.Contains("Music start_theme", See.Heard(See.Show(h)));
 		Assert.True(music.isPlaying && horde.isPlaying && horde.volume == 1);
 		h.Run(Play.Centre);
 		h.Wait(0.8f);
