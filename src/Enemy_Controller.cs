@@ -176,6 +176,7 @@ public class Enemy_Controller : MonoBehaviour {
 				m_curFenceAttackPos = null;
 			}
 
+			m_isHit = false;
 			m_state = EnemyState.Spawn;
 			StateMethod = EnterState_Spawn;
 			StateMethod();
@@ -357,7 +358,7 @@ public class Enemy_Controller : MonoBehaviour {
 			ExitState_MoveToFence(EnterState_Move);
 		}
 
-		if(m_movementScript.ReachedDestination && Vector3.Distance(transform.position, m_curFenceAttackPos.transform.position) < 5f)
+		if(m_movementScript.ReachedDestination && (m_curFenceAttackPos == null || Vector3.Distance(transform.position, m_curFenceAttackPos.transform.position) < 5f))
 		{
 			ExitState_MoveToFence(EnterState_AttackFence);
 		}

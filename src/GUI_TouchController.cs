@@ -58,7 +58,7 @@ public class GUI_TouchController : MonoBehaviour
                     //check if taps in UI
                     for (int j = 0; j < _buttons.Length; j++)
                     {
-                        if (_buttons[j].image.rectTransform.rect.Contains(touch.position))
+                        if (RectTransformUtility.RectangleContainsScreenPoint(_buttons[j].image.rectTransform, touch.position))
                         {
                             tapOriginIsUI = true;
                             break;

@@ -36,7 +36,7 @@ public class Level_AudioZombieHorde : MonoBehaviour {
 	void Update(){
 		if (_endSet) {
 			if (_timer >= 0) {
-				m_audio.volume = Mathf.Lerp (m_audio.volume, 0, _timer);
+				m_audio.volume = Mathf.Lerp (m_audio.volume, 0, 1f - _timer);
 			} else {
 				_endSet = false;
 			}

@@ -159,8 +159,8 @@ public class Player_Babe_Controller : MonoBehaviour
 		m_curPointTimer += Time.deltaTime;
 		if(m_curHidingPoint != null)
 		{
-			// Go into Move State from Hide if there are still available points and the timer has gone over limit
-			if(m_curPointTimer >= m_curHidingPoint.time && m_availableHidingPoints.Count > 0 && StateMethod == State_Hide)
+			// Go into Move State from Hide if another point is still available and the timer has gone over limit
+			if(m_curPointTimer >= m_curHidingPoint.time && m_availableHidingPoints.Count > 1 && StateMethod == State_Hide)
 			{
 				m_animator.SetBool(m_animCoverHash, false);
 				m_animator.SetBool(m_animScaredHash, false);

@@ -69,7 +69,7 @@ public class Player_BulletTime : MonoBehaviour
 		// If Player is entering bullet time, lerp the Time's timescale to the set amount
 		if(_entering)
 		{
-			Time.timeScale = Mathf.Lerp(Time.timeScale, timeScaleAmount, _fadeTimer / _fadeTime);
+			Time.timeScale = Mathf.Lerp(Time.timeScale, timeScaleAmount, 1.0f - _fadeTimer / _fadeTime);
 			
 			// When the timer is below zero, true the "bulled time" bool for external access while negating the "entering" state
 			// Set the Time's time scale to the amount again
@@ -84,7 +84,7 @@ public class Player_BulletTime : MonoBehaviour
 		// If Player is exiting bullet time, lerp the Time's timescale to 1.0
 		if(_exiting)
 		{
-			Time.timeScale = Mathf.Lerp(Time.timeScale, 1.0f, _fadeTimer / _fadeTime);
+			Time.timeScale = Mathf.Lerp(Time.timeScale, 1.0f, 1.0f - _fadeTimer / _fadeTime);
 			
 			// When the timer is below zero, false the "bulled time" bool for external access while negating the "exiting" state
 			// Set the Time's time scale to one

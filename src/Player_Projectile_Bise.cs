@@ -87,6 +87,10 @@ public class Player_Projectile_Bise : MonoBehaviour, IProjectile
 				Debug.Log("Bullit hit: "+_hit.collider.name);
 				CheckHit(_hit.collider);
 			}
+			else
+			{
+				_hit.point = transform.position;
+			}
 			
 			if (explosionPrefab != null)
 			{
@@ -94,7 +98,7 @@ public class Player_Projectile_Bise : MonoBehaviour, IProjectile
 				
 				if (_enemies.Length > 0)
 				{
-					for (int i = 0; i < _enemies.Length; i++)
+					for (int i = 0; i < _enemies.Length && gameObject.activeSelf; i++)
 					{
 						CheckHitEnemies(_enemies[i]);
 					}
@@ -115,14 +119,14 @@ public class Player_Projectile_Bise : MonoBehaviour, IProjectile
 				if (_speedDropTimer >= 0.1f)
 				{
 					m_rigidbody.AddForce(-transform.forward * speedDrop 
-									  + -transform.up * verticalDrop * (1 - Mathf.Abs(GetComponent<Rigidbody>().velocity.z) / speed));
+									  + -transform.up * verticalDrop * (1 - Mathf.Abs(Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward)) / speed));
 					_speedDropTimer = 0;
 				}
 				
 				_speedDropTimer += Time.deltaTime;
 			}
 			
-			if (Mathf.Abs(m_rigidbody.velocity.z) < 5f)
+			if (Mathf.Abs(Vector3.Dot(m_rigidbody.velocity, transform.forward)) < 5f)
 			{
 				DestroyProjectile();
 			}
@@ -183,7 +187,7 @@ public class Player_Projectile_Bise : MonoBehaviour, IProjectile
 	
 	void OnDrawGizmos()
 	{
-		if (m_renderer.enabled)
+		if (m_renderer != null && m_renderer.enabled)
 		{
 			Gizmos.DrawWireSphere(transform.position, 3f); 
 		}

@@ -111,14 +111,14 @@ public class Player_Projectile_ETX50 : MonoBehaviour, IProjectile
 				if (_speedDropTimer >= 0.1f)
 				{
 					m_rigidbody.AddForce(-transform.forward * speedDrop 
-									  + -transform.up * verticalDrop * (1 - Mathf.Abs(GetComponent<Rigidbody>().velocity.z) / speed));
+									  + -transform.up * verticalDrop * (1 - Mathf.Abs(Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward)) / speed));
 					_speedDropTimer = 0;
 				}
 				
 				_speedDropTimer += Time.deltaTime;
 			}
 			
-			if (Mathf.Abs(m_rigidbody.velocity.z) < 5f)
+			if (Mathf.Abs(Vector3.Dot(m_rigidbody.velocity, transform.forward)) < 5f)
 			{
 				DestroyProjectile();
 			}
@@ -178,7 +178,7 @@ public class Player_Projectile_ETX50 : MonoBehaviour, IProjectile
 	
 	void OnDrawGizmos()
 	{
-		if (m_renderer.enabled)
+		if (m_renderer != null && m_renderer.enabled)
 		{
 			Gizmos.DrawWireSphere(transform.position, 3f); 
 		}

@@ -91,14 +91,14 @@ public class Player_Projectile_L96 : MonoBehaviour, IProjectile
 				if (_speedDropTimer >= 0.1f)
 				{
 					m_rigidbody.AddForce(-transform.forward * speedDrop 
-									  + -transform.up * verticalDrop * (1 - Mathf.Abs(m_rigidbody.velocity.z) / speed));
+									  + -transform.up * verticalDrop * (1 - Mathf.Abs(Vector3.Dot(m_rigidbody.velocity, transform.forward)) / speed));
 					_speedDropTimer = 0;
 				}
 				
 				_speedDropTimer += Time.deltaTime;
 			}
 			
-			if (Mathf.Abs(m_rigidbody.velocity.z) < 5f)
+			if (Mathf.Abs(Vector3.Dot(m_rigidbody.velocity, transform.forward)) < 5f)
 			{
 				DestroyProjectile();
 			}
@@ -159,7 +159,7 @@ public class Player_Projectile_L96 : MonoBehaviour, IProjectile
 	
 	void OnDrawGizmos()
 	{
-		if (m_renderer.enabled)
+		if (m_renderer != null && m_renderer.enabled)
 		{
 			Gizmos.DrawWireSphere(transform.position, 3f); 
 		}

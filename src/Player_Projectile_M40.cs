@@ -59,12 +59,12 @@ public class Player_Projectile_M40 : MonoBehaviour, IProjectile
             {
                 if (_speedDropTimer >= 0.1f)
                 {
-                    m_rigidbody.AddForce(-m_transform.forward * speedDrop + -m_transform.up * verticalDrop * (1f - Mathf.Abs(m_rigidbody.velocity.z) / speed));
+                    m_rigidbody.AddForce(-m_transform.forward * speedDrop + -m_transform.up * verticalDrop * (1f - Mathf.Abs(Vector3.Dot(m_rigidbody.velocity, m_transform.forward)) / speed));
                     _speedDropTimer = 0f;
                 }
                 _speedDropTimer += Time.deltaTime;
             }
-            if (Mathf.Abs(m_rigidbody.velocity.z) < 5f)
+            if (Mathf.Abs(Vector3.Dot(m_rigidbody.velocity, m_transform.forward)) < 5f)
             {
                 DestroyProjectile();
             }

@@ -56,12 +56,12 @@ public class Player_Projectile_M82 : MonoBehaviour, IProjectile
             {
                 if (_speedDropTimer >= 0.1)
                 {
-                    m_rigidbody.AddForce(-transform.forward * speedDrop + -transform.up * verticalDrop * (1f - Mathf.Abs(m_rigidbody.velocity.z) / speed));
+                    m_rigidbody.AddForce(-transform.forward * speedDrop + -transform.up * verticalDrop * (1f - Mathf.Abs(Vector3.Dot(m_rigidbody.velocity, transform.forward)) / speed));
                     _speedDropTimer = 0;
                 }
                 _speedDropTimer += Time.deltaTime;
             }
-            if (Mathf.Abs(m_rigidbody.velocity.z) < 5)
+            if (Mathf.Abs(Vector3.Dot(m_rigidbody.velocity, transform.forward)) < 5)
             {
                 DestroyProjectile();
             }

@@ -65,7 +65,15 @@ public class Player_ZoomAndFireOnTouch : MonoBehaviour
 		}
 		else	
 		{
-			var touch = Input.GetTouch(_touchID);
+			int index = 0;
+			while (index < Input.touchCount && Input.GetTouch(index).fingerId != _touchID)
+				index++;
+			if (index == Input.touchCount)
+			{
+				_touchID = -1;
+				return;
+			}
+			var touch = Input.GetTouch(index);
 			
 			if (touch.position.x < Screen.width / 2)
 			{

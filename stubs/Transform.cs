@@ -103,11 +103,19 @@ namespace UnityEngine
 	{
 		public Vector2 anchoredPosition;
 		// Unity derives the rect from anchors; the stand-in keeps a size around anchoredPosition,
-		// in screen pixels, so touches can be tested against it.
+		// which stands for the centre in screen pixels, and the rect in local space around it.
 		public Vector2 sizeDelta = new Vector2(100, 100);
 		public Rect rect
 		{
-			get { return new Rect(anchoredPosition.x - sizeDelta.x / 2, anchoredPosition.y - sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); }
+			get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); }
+		}
+	}
+
+	public static class RectTransformUtility
+	{
+		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
+		{
+			return rect.rect.Contains(screenPoint - rect.anchoredPosition);
 		}
 	}
 }

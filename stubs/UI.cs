@@ -80,7 +80,7 @@ namespace UnityEngine.EventSystems
 				foreach (Object o in Engine.FindObjects(typeof(Button)))
 				{
 					Button b = (Button)o;
-					if (b.isActiveAndEnabled && b.image != null && b.image.rectTransform.rect.Contains(t.position)) return true;
+					if (b.isActiveAndEnabled && b.image != null && RectTransformUtility.RectangleContainsScreenPoint(b.image.rectTransform, t.position)) return true;
 				}
 			}
 			return false;

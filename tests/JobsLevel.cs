@@ -35,6 +35,14 @@ public class JobsLevel
 		string later = See.Show(h);
 		Assert.True(See.Dist(later, "Babe") > 0);
 		Assert.True(See.Look(later).y > 10);
+
+		// Wave 4's two zombies at a fence with one attack position: one waits, the other breaks it.
+		h = Play.Start(Scenes.LevelA, ("3_last_unlocked_event_id", 3), ("tutorial_done", 1));
+		h.Frames(2);
+		Level_Fence fence = Level_Manager.Instance.fences[0];
+		fence.attackPositions = new[] { fence.attackPositions[0] };
+		h.Run("click Wave4");
+		See.Until(h, s => fence.CurHealth == 0, 60);
 	}
 
 	[Fact]
@@ -51,6 +59,8 @@ public class JobsLevel
 		h.Run("click Zoom");
 		h.Wait(0.5f);
 		Assert.Equal(20, See.Fov(See.Show(h)), 1);
+		h.Run("tap 880 80");
+		Assert.Equal(0, Player_Manager.Instance.ShotsFired);
 		h.Run(Play.Centre);
 		h.Frames(3);
 		Assert.True(See.Dist(See.Show(h), "M40Bullet(Clone)") > 0);
@@ -79,6 +89,19 @@ public class JobsLevel
 		h.Run("tap 700 320");
 		Assert.Equal(alone, See.Look(See.Show(h)).y, 1);
 		Assert.Equal(0, Player_Manager.Instance.ShotsFired);
+
+		// Both thumbs down, the left one lifts first, then the right one's tap fires.
+		h = Tutorial();
+		Vector2 left = new Vector2(200, 320), right = new Vector2(700, 320);
+		Input.AddTouch(0, left, TouchPhase.Began);
+		Input.AddTouch(1, right, TouchPhase.Began);
+		h.Frames(1);
+		Input.AddTouch(0, left, TouchPhase.Ended);
+		Input.AddTouch(1, right, TouchPhase.Stationary);
+		h.Frames(1);
+		Input.AddTouch(1, right, TouchPhase.Ended);
+		h.Frames(1);
+		Assert.Equal(1, Player_Manager.Instance.ShotsFired);
 	}
 
 	static Host Tutorial()
@@ -147,6 +170,13 @@ public class JobsLevel
 		h.Run(Play.Centre);
 		h.Wait(1);
 		Assert.True(See.Dist(See.Show(h), "ZombieRagdoll") > 0);
+
+		// A Bise shot hits the zombie it nears once.
+		h = Play.Wave(0, 3);
+		h.Run("swipe 700 380 700 320");
+		h.Run(Play.Centre);
+		h.Wait(1);
+		Assert.Equal(1, Player_Manager.Instance.ShotsHit);
 	}
 
 	[Fact]
@@ -264,6 +294,10 @@ public class JobsLevel
 		// Wave 1 left alone: the zombie breaks the fence late in the wave and still catches her.
 		h = Play.Wave(0);
 		Assert.InRange(See.Until(h, s => See.Text(s, "GameOverTitle") != null, 70), 40, 70);
+		// So too when her time at the last hiding point runs out early: she stays there.
+		h = Play.Wave(0);
+		foreach (Player_Babe_Controller.HidingPoint p in ((Player_Babe_Spawner)Object.FindObjectOfType(typeof(Player_Babe_Spawner))).hidingPoints) p.time = 5;
+		See.Until(h, s => See.Text(s, "GameOverTitle") != null, 70);
 	}
 
 	[Fact]
@@ -381,7 +415,7 @@ public class JobsLevel
 		Assert.StartsWith("babe_Fail", babe.clip.name);
 		See.Until(h, s => music.clip.name == "buildup_theme", 50);
 		Win(h);
-		Assert.Equal(0, horde.volume);
+		Assert.Equal(0, horde.volume, 3);
 		See.Until(h, s => music.clip.name == "end_theme" && music.isPlaying, 32);
 
 		h = Play.Start(Scenes.Intro);

@@ -51,24 +51,30 @@ public class WeaponTests
 		Assert.True(max >= 2);
 
 		bullet.maxHitEnemies = 1;
-		Launch(bullet, big, walker);
+		Launch(bullet, Body(big), Body(walker));
 		host.Wait(0.5f);
 		Assert.Equal(200, big.CurHealth);
 		Assert.Equal(100, walker.CurHealth);
 		Assert.False(bullet.gameObject.activeSelf);
 
 		bullet.maxHitEnemies = max;
-		Launch(bullet, big, walker);
+		Launch(bullet, Body(big), Body(walker));
 		host.Wait(0.5f);
 		Assert.Equal(100, big.CurHealth);
 		Assert.False(walker.gameObject.activeSelf);
 		Assert.Equal(1, Player_Manager.Instance.EnemiesKilled);
+
+		// Fired along the world's x axis, it flies on to the zombie.
+		Launch(bullet, Body(big) - Vector3.right * 2, Body(big));
+		host.Wait(0.5f);
+		Assert.False(big.gameObject.activeSelf);
 	}
 
-	// The pooled bullet fired from just before the first zombie's body towards the second's.
-	static void Launch(Player_Projectile_M82 bullet, Enemy_Health first, Enemy_Health second)
+	static Vector3 Body(Enemy_Health zombie) { return zombie.bodyCollider[0].bounds.center; }
+
+	// The pooled bullet fired from just before one point towards another.
+	static void Launch(Player_Projectile_M82 bullet, Vector3 from, Vector3 to)
 	{
-		Vector3 from = first.bodyCollider[0].bounds.center, to = second.bodyCollider[0].bounds.center;
 		Vector3 dir = (to - from).normalized;
 		bullet.transform.position = from - dir * 2f;
 		bullet.transform.rotation = Quaternion.LookRotation(dir);
