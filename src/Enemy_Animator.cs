@@ -44,13 +44,13 @@ public class Enemy_Animator : MonoBehaviour {
 	private void Update()
 	{
 		//  Configure state.
-		DetermineAnimtionState();
+		DetermineAnimationState();
 
 		//  Process state.
 		ProcessAnimationState();
 	}
 
-	private void DetermineAnimtionState()
+	private void DetermineAnimationState()
 	{
 		if(_controller.State == EnemyState.Move)
 		{

@@ -63,7 +63,7 @@ public class GUI_Win_BuyBetterWeapon : MonoBehaviour {
 	}
 	
 	void SendStatistics (string key, string value) {
-        Dictionary<string, string> tempStatics = new Dictionary<string, string>();
-        tempStatics.Add(key, value);
+        Dictionary<string, string> statistics = new Dictionary<string, string>();
+        statistics.Add(key, value);
 	}
 }

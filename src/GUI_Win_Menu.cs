@@ -100,10 +100,10 @@ public class GUI_Win_Menu : MonoBehaviour
             SaveUnlockedEvent(Level_Manager.Instance.ActiveSpawnEventID + 1);
         }
 
-        int stars = Level_Manager.Instance.CalculateStars();
+        int starCount = Level_Manager.Instance.CalculateStars();
 
         Helper_Score.SetStars(SceneManager.GetActiveScene().buildIndex,
-        Level_Manager.Instance.ActiveSpawnEventID, stars);
+        Level_Manager.Instance.ActiveSpawnEventID, starCount);
 
         int highScore = Helper_Score.GetHighScore(SceneManager.GetActiveScene().buildIndex,
         Level_Manager.Instance.ActiveSpawnEventID);
@@ -125,18 +125,18 @@ public class GUI_Win_Menu : MonoBehaviour
 
         bestComboText.text = Player_Manager.Instance.BestCombo.ToString();
 
-        for (int i = 0; i < this.stars.Length; i++)
+        for (int i = 0; i < stars.Length; i++)
         {
-            this.stars[i].enabled = false;
+            stars[i].enabled = false;
             starsBG[i].enabled = false;
             m_starAnimators[i].Stop();
         }
 
-        retryButton.StarCount = stars;
+        retryButton.StarCount = starCount;
 
         for (int i = 0; i < menuStars.Length; i++)
         {
-            if (i < stars)
+            if (i < starCount)
                 menuStars[i].enabled = true;
             else
                 menuStars[i].enabled = false;
@@ -222,11 +222,11 @@ public class GUI_Win_Menu : MonoBehaviour
         StartCoroutine(ShowStars(starsCount - 1, 0.5f));
     }
 
-    System.Collections.IEnumerator ShowStars(int starsCount, float delay)
+    System.Collections.IEnumerator ShowStars(int lastStarIndex, float delay)
     {
         yield return new WaitForSeconds(1);
 
-        for (int i = 0; i <= starsCount; i++)
+        for (int i = 0; i <= lastStarIndex; i++)
         {
             stars[i].enabled = true;
             m_starAnimators[i].Play();

@@ -19,8 +19,8 @@ public class Level_SlowingGooPile : MonoBehaviour
     {
         Invoke("DestroyPile", lifeTime);
 
-        Level_Manager.Instance.onAllEnemiesKilled += DestroyPileImmidiate;
-        Level_Manager.Instance.onMaxEnemiesReachedTarget += DestroyPileImmidiate;
+        Level_Manager.Instance.onAllEnemiesKilled += DestroyPileImmediate;
+        Level_Manager.Instance.onMaxEnemiesReachedTarget += DestroyPileImmediate;
 
         _affectedEnemies = new Queue<Enemy_Movement>();
 
@@ -28,12 +28,12 @@ public class Level_SlowingGooPile : MonoBehaviour
 
         foreach (Collider hit in hits)
         {
-            foreach (Enemy_Health u in Enemy_Manager.Instance.healthScripts)
+            foreach (Enemy_Health enemyHealth in Enemy_Manager.Instance.healthScripts)
             {
-                if (hit == u.bodyCollider[0])
+                if (hit == enemyHealth.bodyCollider[0])
                 {
-                    u.Controller.MovementScript.SetSpeed(u.Controller.MovementScript.moveSpeed / speedMod);
-                    _affectedEnemies.Enqueue(u.Controller.MovementScript);
+                    enemyHealth.Controller.MovementScript.SetSpeed(enemyHealth.Controller.MovementScript.moveSpeed / speedMod);
+                    _affectedEnemies.Enqueue(enemyHealth.Controller.MovementScript);
                 }
 
             }
@@ -42,8 +42,8 @@ public class Level_SlowingGooPile : MonoBehaviour
 
     void OnDestroy()
     {
-        Level_Manager.Instance.onAllEnemiesKilled -= DestroyPileImmidiate;
-        Level_Manager.Instance.onMaxEnemiesReachedTarget -= DestroyPileImmidiate;
+        Level_Manager.Instance.onAllEnemiesKilled -= DestroyPileImmediate;
+        Level_Manager.Instance.onMaxEnemiesReachedTarget -= DestroyPileImmediate;
     }
 	
 	void OnTriggerEnter(Collider hit) 
@@ -80,7 +80,7 @@ public class Level_SlowingGooPile : MonoBehaviour
     }
 
 
-    void DestroyPileImmidiate()
+    void DestroyPileImmediate()
     {
         _affectedEnemies.Clear();
 

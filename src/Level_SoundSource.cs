@@ -6,20 +6,20 @@ public class Level_SoundSource : MonoBehaviour {
 	void Start(){
 		GUI_Pause_Settings_Sound.Instance.onSoundButton += SetVolume;
 
-		bool t_mute = false;
+		bool mute = false;
 		
 		if(!PlayerPrefs.HasKey("settings_sound")){
-			t_mute = false;
+			mute = false;
 		}
 		else{
 			if(PlayerPrefs.GetInt("settings_sound") == 0){ 
-				t_mute = true;
+				mute = true;
 			}
 			if(PlayerPrefs.GetInt("settings_sound") == 1){ 
-				t_mute = false;
+				mute = false;
 			} 
 		}
-		SetVolume(t_mute);
+		SetVolume(mute);
 	}
 
 	// Make sure there are no subscriptions hanging

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class MainMenu_Settings : MonoBehaviour {
 	
 	// Event
-	public delegate void EventHandler(bool arg1);
+	public delegate void EventHandler(bool mute);
 	public static event EventHandler onSoundButton;
 
 	// Music audio source

@@ -69,17 +69,17 @@ public class MainMenu_Shop_BabeOutfitButton : MonoBehaviour
         }
 	}
 
-	private void OnButtonClick(MainMenu_Shop_BabeOutfit id)
+	private void OnButtonClick(MainMenu_Shop_BabeOutfit outfit)
 	{
 		if(onButtonClick!=null)
 		{
-			onButtonClick(id);		
+			onButtonClick(outfit);		
 		}
 	}
 	
 	#region delegates
 	
-	public delegate void EventHandler(MainMenu_Shop_BabeOutfit id);
+	public delegate void EventHandler(MainMenu_Shop_BabeOutfit outfit);
 		
 	#endregion
 }

@@ -117,12 +117,12 @@ public class MainMenu_Shop_Menu : MonoBehaviour
 		OnShowWeapon();
 	}
 	
-	private void WeaponButtonClicked(MainMenu_Shop_Weapon id)
+	private void WeaponButtonClicked(MainMenu_Shop_Weapon weapon)
 	{
         m_activeWeapon.weaponParent.SetActive(false);
         m_activeWeapon.ResetTween();
 
-        if (!babeAudio.isPlaying && id.weaponID != m_defaultWeaponID)
+        if (!babeAudio.isPlaying && weapon.weaponID != m_defaultWeaponID)
         {
             babeAudio.clip = betterWeaponClips[Random.Range(0, betterWeaponClips.Length)];
             babeAudio.Play();
@@ -134,7 +134,7 @@ public class MainMenu_Shop_Menu : MonoBehaviour
         foreach (MainMenu_Shop_WeaponButton wB in weaponButtons)
             wB.ResetButton();
 
-        m_activeWeapon = id;
+        m_activeWeapon = weapon;
         
         m_activeWeapon.weaponParent.SetActive(true);
         m_activeWeapon.SetButtons();
@@ -164,12 +164,12 @@ public class MainMenu_Shop_Menu : MonoBehaviour
         }
     }
 
-    private void OutfitButtonClicked(MainMenu_Shop_BabeOutfit id)
+    private void OutfitButtonClicked(MainMenu_Shop_BabeOutfit outfit)
 	{
         m_activeOutfit.guiPanel.SetActive(false);
         m_activeOutfit.ResetTween();
 
-        if (!babeAudio.isPlaying && id.outfitID != m_defaultOutfitID)
+        if (!babeAudio.isPlaying && outfit.outfitID != m_defaultOutfitID)
         {
             babeAudio.clip = outfitClips[Random.Range(0, outfitClips.Length)];
             babeAudio.Play();
@@ -181,7 +181,7 @@ public class MainMenu_Shop_Menu : MonoBehaviour
         foreach (MainMenu_Shop_BabeOutfitButton oB in outfitButtons)
             oB.ResetButton();
 
-        m_activeOutfit = id;
+        m_activeOutfit = outfit;
 
         m_activeOutfit.guiPanel.SetActive(true);
         m_activeOutfit.SetButtons();

@@ -68,17 +68,17 @@ public class MainMenu_Shop_WeaponButton : MonoBehaviour
         }
 	}
 
-	private void OnButtonClick(MainMenu_Shop_Weapon id)
+	private void OnButtonClick(MainMenu_Shop_Weapon weapon)
 	{
 		if(onButtonClick!=null)
 		{
-			onButtonClick(id);		
+			onButtonClick(weapon);		
 		}
 	}
 	
 	#region delegates
 	
-	public delegate void EventHandler(MainMenu_Shop_Weapon id);
+	public delegate void EventHandler(MainMenu_Shop_Weapon weapon);
 		
 	#endregion
 }

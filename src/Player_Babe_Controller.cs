@@ -397,18 +397,18 @@ public class Player_Babe_Controller : MonoBehaviour
 	// Finds the closest HidingPoint array by determining which distance is shorter
 	HidingPoint FindClosestHidingPoint()
 	{
-		HidingPoint temp = m_availableHidingPoints[0];
+		HidingPoint closest = m_availableHidingPoints[0];
 		if(m_availableHidingPoints.Count > 1)
 		{
 			for(int i = 1; i < m_availableHidingPoints.Count; i++)
 			{
-				if (Vector3.Distance(m_transform.position, m_availableHidingPoints[i].hidingPosTransform.position) < Vector3.Distance(m_transform.position, temp.hidingPosTransform.position))
+				if (Vector3.Distance(m_transform.position, m_availableHidingPoints[i].hidingPosTransform.position) < Vector3.Distance(m_transform.position, closest.hidingPosTransform.position))
 				{
-					temp = m_availableHidingPoints[i];
+					closest = m_availableHidingPoints[i];
 				}
 			}
 		}
-		return temp;
+		return closest;
 	}
 
 	// Checks a sphere around the Babe against the Enemy layer mask

@@ -66,26 +66,26 @@ public class Player_Babe_Spawner : MonoBehaviour
 	public Player_Babe_Controller SpawnBabe(int id)
 	{
 		// Instance of the Spawned Character
-		Player_Babe_Controller temp = null;
+		Player_Babe_Controller babe = null;
 
 		// For-loop to find the Babe to then instantiate
 		for(int i = 0; i < babePrefabs.Length; i++)
 		{
 			if(babePrefabs[i].id == id)
 			{
-				var t = Instantiate(babePrefabs[i].babe, Vector3.zero, Quaternion.identity) as GameObject;
-				temp = t.GetComponent<Player_Babe_Controller>();
+				var babeObject = Instantiate(babePrefabs[i].babe, Vector3.zero, Quaternion.identity) as GameObject;
+				babe = babeObject.GetComponent<Player_Babe_Controller>();
 
-				temp.hidingPoints = hidingPoints;
-				temp.spawnPoint = spawnPoint;
-				temp.alarmTrigger = alarmTrigger;
+				babe.hidingPoints = hidingPoints;
+				babe.spawnPoint = spawnPoint;
+				babe.alarmTrigger = alarmTrigger;
 
-				focusButton.focusTargetRenderer = temp.modelRenderer;
+				focusButton.focusTargetRenderer = babe.modelRenderer;
 
 				// Get the BabeAudio component and apply the comboController to Player_Babe.
-				temp.GetComponent<Player_Babe_Audio>().comboController = comboController;
+				babe.GetComponent<Player_Babe_Audio>().comboController = comboController;
 			}
 		}
-		return temp;
+		return babe;
 	}
 }

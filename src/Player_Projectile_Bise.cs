@@ -195,7 +195,7 @@ public class Player_Projectile_Bise : MonoBehaviour, IProjectile
 	
 	void CheckHitEnemies (Collider other)
 	{
-		bool headshot = false;
+		bool enemyHit = false;
 		
 		for (int i = 0; i < Enemy_Manager.Instance.healthScripts.Count; i++)
 		{
@@ -207,7 +207,7 @@ public class Player_Projectile_Bise : MonoBehaviour, IProjectile
 					enemyHeadHitParticles[j].Play();
 					Player_Weapon_SoundEffects.Instance.PlayHitSurfaceClip(Audio_HitSurfaceType.EnemyHead);
 				}
-				headshot = true;
+				enemyHit = true;
 			}
 		else if (Enemy_Manager.Instance.healthScripts[i].BodyColliderHit(other))
 			{
@@ -217,10 +217,10 @@ public class Player_Projectile_Bise : MonoBehaviour, IProjectile
 					enemyHitParticles[j].Play();
 					Player_Weapon_SoundEffects.Instance.PlayHitSurfaceClip(Audio_HitSurfaceType.Enemy);
 				}
-				headshot = true;
+				enemyHit = true;
 			}
 			
-			if (headshot)
+			if (enemyHit)
 			{
 				Enemy_Manager.Instance.healthScripts[i].SetHit(this, baseDamage, other, _distanceFromStart);
 				DestroyProjectile();

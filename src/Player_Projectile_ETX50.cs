@@ -186,7 +186,7 @@ public class Player_Projectile_ETX50 : MonoBehaviour, IProjectile
 	
 	void CheckHitEnemies (Collider other)
 	{
-		bool headshot = false;
+		bool enemyHit = false;
 		
 		for (int i = 0; i < Enemy_Manager.Instance.healthScripts.Count; i++)
 		{
@@ -198,7 +198,7 @@ public class Player_Projectile_ETX50 : MonoBehaviour, IProjectile
 					enemyHeadHitParticles[j].Play();
 					Player_Weapon_SoundEffects.Instance.PlayHitSurfaceClip(Audio_HitSurfaceType.EnemyHead);
 				}
-				headshot = true;
+				enemyHit = true;
 			}
 		else if (Enemy_Manager.Instance.healthScripts[i].BodyColliderHit(other))
 			{
@@ -208,10 +208,10 @@ public class Player_Projectile_ETX50 : MonoBehaviour, IProjectile
 					enemyHitParticles[j].Play();
 					Player_Weapon_SoundEffects.Instance.PlayHitSurfaceClip(Audio_HitSurfaceType.Enemy);
 				}
-				headshot = true;
+				enemyHit = true;
 			}
 			
-			if (headshot)
+			if (enemyHit)
 			{
 				Enemy_Manager.Instance.healthScripts[i].SetHit(this, baseDamage, other, _distanceFromStart);
 				DestroyProjectile();

@@ -167,7 +167,7 @@ public class Player_Projectile_L96 : MonoBehaviour, IProjectile
 	
 	void CheckHitEnemies (Collider other)
 	{
-		bool headshot = false;
+		bool enemyHit = false;
 		
 		for (int i = 0; i < Enemy_Manager.Instance.healthScripts.Count; i++)
 		{
@@ -179,7 +179,7 @@ public class Player_Projectile_L96 : MonoBehaviour, IProjectile
 					enemyHeadHitParticles[j].Play();
 					Player_Weapon_SoundEffects.Instance.PlayHitSurfaceClip(Audio_HitSurfaceType.EnemyHead);
 				}
-				headshot = true;
+				enemyHit = true;
 			}
 		else if (Enemy_Manager.Instance.healthScripts[i].BodyColliderHit(other))
 			{
@@ -189,10 +189,10 @@ public class Player_Projectile_L96 : MonoBehaviour, IProjectile
 					enemyHitParticles[j].Play();
 					Player_Weapon_SoundEffects.Instance.PlayHitSurfaceClip(Audio_HitSurfaceType.Enemy);
 				}
-				headshot = true;
+				enemyHit = true;
 			}
 			
-			if (headshot)
+			if (enemyHit)
 			{
 				Enemy_Manager.Instance.healthScripts[i].SetHit(this, baseDamage, other, _distanceFromStart);
 				DestroyProjectile();

@@ -124,18 +124,18 @@ public class Player_Targeting : MonoBehaviour
 		
 		Vector3 targetDir	= Vector3.zero;
 		
-		var cross = Player_Camera.Instance.aimCamera.transform.InverseTransformPoint(pos);
+		var localTarget = Player_Camera.Instance.aimCamera.transform.InverseTransformPoint(pos);
 		
 		if (Player_Camera.Instance.Zoomed)
 			speed *= (Player_Camera.Instance.defaultFOV / Player_Camera.Instance.minZoomFOV);
 		// x
-		if (Round(cross.x, 1) < 0f)
+		if (Round(localTarget.x, 1) < 0f)
 		{
-			targetDir.x += Mathf.Abs(cross.x) * speed * Time.deltaTime;
+			targetDir.x += Mathf.Abs(localTarget.x) * speed * Time.deltaTime;
 		}
-		else if	(Round(cross.x, 1) > 0f)
+		else if	(Round(localTarget.x, 1) > 0f)
 		{
-			targetDir.x -= Mathf.Abs(cross.x) * speed * Time.deltaTime;
+			targetDir.x -= Mathf.Abs(localTarget.x) * speed * Time.deltaTime;
 		}
 		else
 		{
@@ -143,13 +143,13 @@ public class Player_Targeting : MonoBehaviour
 		}
 		
 		// y
-		if (Round(cross.y, 1) < 0f)
+		if (Round(localTarget.y, 1) < 0f)
 		{
-			targetDir.y += Mathf.Abs(cross.y) * speed * Time.deltaTime;
+			targetDir.y += Mathf.Abs(localTarget.y) * speed * Time.deltaTime;
 		}
-		else if	(Round(cross.y, 1) > 0f)
+		else if	(Round(localTarget.y, 1) > 0f)
 		{
-			targetDir.y -= Mathf.Abs(cross.y) * speed * Time.deltaTime;
+			targetDir.y -= Mathf.Abs(localTarget.y) * speed * Time.deltaTime;
 		}
 		else
 		{

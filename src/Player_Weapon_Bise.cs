@@ -43,7 +43,7 @@ public class Player_Weapon_Bise : MonoBehaviour, IWeapon
     public LayerMask aimHitLayers;
 
     Player_Projectile_Bise[] _projectiles;
-    float _rateOfFire;
+    float _fireInterval;
     float _fireRateTimer;
     /// <summary>
     /// Index of the pool slot the next shot uses; it wraps back to 0 after the last slot.
@@ -64,7 +64,7 @@ public class Player_Weapon_Bise : MonoBehaviour, IWeapon
     void Start()
     {
         // Shots per minute to seconds per shot: fireRate 60 gives 1 s, fireRate 40 gives 1.5 s.
-        _rateOfFire = 60.0f / fireRate;
+        _fireInterval = 60.0f / fireRate;
         _availableProjectile = 0;
         _fireRateTimer = 0.0f;
         InstantiateProjectiles();
@@ -181,7 +181,7 @@ public class Player_Weapon_Bise : MonoBehaviour, IWeapon
             Player_Recoil.Instance.StartRecoil( _actualRecoil, recoilTime, recoilEaseTime );
 
             //Cooldown
-            _fireRateTimer = _rateOfFire;
+            _fireRateTimer = _fireInterval;
         }
     }
 }

@@ -43,7 +43,7 @@ public class Player_Weapon_ETX50 : MonoBehaviour, IWeapon
     public LayerMask aimHitLayers;
 
     Player_Projectile_ETX50[] _projectiles;
-    float _rateOfFire;
+    float _fireInterval;
     float _fireRateTimer;
     /// <summary>
     /// Next pool slot to use; it cycles 0 to projectileCount − 1.
@@ -64,7 +64,7 @@ public class Player_Weapon_ETX50 : MonoBehaviour, IWeapon
     void Start()
     {
         // Sixty divided by shots per minute: fireRate 30 means 2 s between shots.
-        _rateOfFire = 60.0f / fireRate;
+        _fireInterval = 60.0f / fireRate;
         _availableProjectile = 0;
         _fireRateTimer = 0.0f;
         InstantiateProjectiles();
@@ -181,7 +181,7 @@ public class Player_Weapon_ETX50 : MonoBehaviour, IWeapon
             Player_Recoil.Instance.StartRecoil( _actualRecoil, recoilTime, recoilEaseTime );
 
             //Cooldown
-            _fireRateTimer = _rateOfFire;
+            _fireRateTimer = _fireInterval;
         }
     }
 }

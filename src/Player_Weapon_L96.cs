@@ -43,7 +43,7 @@ public class Player_Weapon_L96 : MonoBehaviour, IWeapon
     public LayerMask aimHitLayers;
 
     Player_Projectile_L96[] _projectiles;
-    float _rateOfFire;
+    float _fireInterval;
     float _fireRateTimer;
     /// <summary>
     /// Slot used by the next shot; it is reset to 0 once it passes the last slot.
@@ -64,7 +64,7 @@ public class Player_Weapon_L96 : MonoBehaviour, IWeapon
     void Start()
     {
         // Seconds per shot from shots per minute: fireRate 120 gives 0.5 s.
-        _rateOfFire = 60.0f / fireRate;
+        _fireInterval = 60.0f / fireRate;
         _availableProjectile = 0;
         _fireRateTimer = 0.0f;
         InstantiateProjectiles();
@@ -181,7 +181,7 @@ public class Player_Weapon_L96 : MonoBehaviour, IWeapon
             Player_Recoil.Instance.StartRecoil( _actualRecoil, recoilTime, recoilEaseTime );
 
             //Cooldown
-            _fireRateTimer = _rateOfFire;
+            _fireRateTimer = _fireInterval;
         }
     }
 }

@@ -45,7 +45,7 @@ public class Player_Weapon_M40 : MonoBehaviour, IWeapon
     /// Seconds between shots, set in Start as 60 / fireRate: 60 rpm gives 1 second and 120 rpm
     /// gives 0.5.
     /// </summary>
-    private float _rateOfFire; //1/fireRate*60
+    private float _fireInterval; //1/fireRate*60
     private float _fireRateTimer;
     private int _availableProjectile;
     private Vector2 _actualRecoil;
@@ -60,7 +60,7 @@ public class Player_Weapon_M40 : MonoBehaviour, IWeapon
     void Start()
     {
         //set rate of fire
-	    _rateOfFire = 60f / fireRate;
+	    _fireInterval = 60f / fireRate;
 
         _availableProjectile = 0;
         _fireRateTimer = 0;
@@ -215,7 +215,7 @@ public class Player_Weapon_M40 : MonoBehaviour, IWeapon
             Player_Recoil.Instance.StartRecoil(_actualRecoil, recoilTime, recoilEaseTime);
 
             //fire rate
-            _fireRateTimer = _rateOfFire;
+            _fireRateTimer = _fireInterval;
         }
     }
 }

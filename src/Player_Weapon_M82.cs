@@ -45,7 +45,7 @@ public class Player_Weapon_M82 : MonoBehaviour, IWeapon
     /// Delay in seconds between shots, computed in Start as 60 / fireRate: 30 rpm gives 2 seconds
     /// and 60 rpm gives 1.
     /// </summary>
-    private float _rateOfFire; //1/fireRate*60
+    private float _fireInterval; //1/fireRate*60
     private float _fireRateTimer;
     private int _availableProjectile;
     private Vector2 _actualRecoil;
@@ -61,7 +61,7 @@ public class Player_Weapon_M82 : MonoBehaviour, IWeapon
     void Start()
     {
         //set rate of fire
-	    _rateOfFire = 60f / fireRate;
+	    _fireInterval = 60f / fireRate;
 
         _availableProjectile = 0;
         _fireRateTimer = 0;
@@ -217,7 +217,7 @@ public class Player_Weapon_M82 : MonoBehaviour, IWeapon
             Player_Recoil.Instance.StartRecoil(_actualRecoil, recoilTime, recoilEaseTime);
 
             //fire rate
-            _fireRateTimer = _rateOfFire;
+            _fireRateTimer = _fireInterval;
         }
     }
 }

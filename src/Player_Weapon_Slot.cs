@@ -33,12 +33,12 @@ public class Player_Weapon_Slot : MonoBehaviour
         GameObject weaponToInstantiate = null;
         
         //which weapon instance to create
-        foreach (SelectableWeapons p in weapons)
+        foreach (SelectableWeapons weapon in weapons)
         {
             // The first entry with a matching ID wins; any later duplicates are ignored.
-            if (p.weaponID == activeSelectionID)
+            if (weapon.weaponID == activeSelectionID)
             {
-                weaponToInstantiate = p.weaponPrefab;
+                weaponToInstantiate = weapon.weaponPrefab;
                 break;
             }
         }
