@@ -298,8 +298,8 @@ public class Enemy_Controller : MonoBehaviour {
 
 	private void State_Spawn()
 	{
-		m_animator.SetFloat(m_walkRandomID, (float)Random.Range(0,2));
-		m_animator.SetFloat(m_runRandomID, (float)Random.Range(0,2));
+		m_animator.SetFloat(m_walkRandomID, Random.Range(0,2));
+		m_animator.SetFloat(m_runRandomID, Random.Range(0,2));
 		if(spawner.moveTargetType == Enemy_Spawner.MoveTargetType.Fence)
 		{
 			if(m_fence.CurHealth > 0)

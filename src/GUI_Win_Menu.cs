@@ -116,11 +116,11 @@ public class GUI_Win_Menu : MonoBehaviour
             highscoreText.text = scoreText.text;
 
         headshotText.text =
-        ((int)((float)Player_Manager.Instance.Headshots / (float)Player_Manager.Instance.EnemiesKilled * 100))
+        ((int)((float)Player_Manager.Instance.Headshots / Player_Manager.Instance.EnemiesKilled * 100))
         .ToString() + "%";
 
         accuracyText.text =
-        ((int)((float)Player_Manager.Instance.ShotsHit / (float)Player_Manager.Instance.ShotsFired * 100))
+        ((int)((float)Player_Manager.Instance.ShotsHit / Player_Manager.Instance.ShotsFired * 100))
         .ToString() + "%";
 
         bestComboText.text = Player_Manager.Instance.BestCombo.ToString();
@@ -158,7 +158,7 @@ public class GUI_Win_Menu : MonoBehaviour
 
             ReportAchievement(
                 (long)(((float)Helper_Score.GetTotalAccuracyMedals(SceneManager.GetActiveScene().buildIndex) /
-                (float)Helper_Score.eventsPerLevel) * 100),
+                Helper_Score.eventsPerLevel) * 100),
                 accuracyMedalAchievementID
             );
         }
@@ -177,7 +177,7 @@ public class GUI_Win_Menu : MonoBehaviour
 
             ReportAchievement(
                 (long)(((float)Helper_Score.GetTotalEfficiencyMedals(SceneManager.GetActiveScene().buildIndex) /
-                (float)Helper_Score.eventsPerLevel) * 100),
+                Helper_Score.eventsPerLevel) * 100),
                 efficiencyMedalAchievementID
             );
         }

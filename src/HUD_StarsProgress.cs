@@ -25,7 +25,7 @@ public class HUD_StarsProgress : MonoBehaviour
     {
         if (m_scoreAdded)
         {
-            _targetValue = (float)_levelManager.Score / (float)_levelManager.activeSpawnEvent.starsScores[_levelManager.activeSpawnEvent.starsScores.Length - 1];
+            _targetValue = (float)_levelManager.Score / _levelManager.activeSpawnEvent.starsScores[_levelManager.activeSpawnEvent.starsScores.Length - 1];
             progressBar.fillAmount = Mathf.Lerp(progressBar.fillAmount, _targetValue, m_scoreAddTimer / scoreAddTime);
             HUD_ScoreText.Instance.UpdateArrow(progressBar.rectTransform.rect.height * progressBar.fillAmount);
 

@@ -35,7 +35,7 @@ public class Player_Manager : MonoBehaviour
 			return false;
 		}
 
-		return (int)((float)ShotsHit / (float)ShotsFired * 100) >= accuracyMedalPercent;
+		return (int)((float)ShotsHit / ShotsFired * 100) >= accuracyMedalPercent;
 	}
 
 	public bool CalculateEfficiency()
@@ -45,7 +45,7 @@ public class Player_Manager : MonoBehaviour
 			return false;
 		}
 
-		return (int)((float)Headshots / (float)EnemiesKilled * 100) >= efficiencyMedalPercent;
+		return (int)((float)Headshots / EnemiesKilled * 100) >= efficiencyMedalPercent;
 	}
 
 	void HandleLevelLoaded()

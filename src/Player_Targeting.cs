@@ -74,7 +74,7 @@ public class Player_Targeting : MonoBehaviour
 				{
 					if (Input.GetTouch(i).phase == TouchPhase.Began)
 					{
-						_startScreenPos		= (Vector3)Input.GetTouch(i).position;
+						_startScreenPos		= Input.GetTouch(i).position;
 					}
 		
 					if (Input.GetTouch(i).phase == TouchPhase.Moved)
@@ -84,7 +84,7 @@ public class Player_Targeting : MonoBehaviour
 						if (!focusButton.InFocus)
 							CalculateAimInput(direction);
 						
-						_startScreenPos		= (Vector3)Input.GetTouch(i).position;
+						_startScreenPos		= Input.GetTouch(i).position;
 					}
 				}
 			}
@@ -163,7 +163,7 @@ public class Player_Targeting : MonoBehaviour
 	
 	public float Round(float value, int digits)
 	{
-	    float mid = Mathf.Pow (10.0f, (float)digits);
+	    float mid = Mathf.Pow (10.0f, digits);
 	    float work = mid * value;
 	    work = Mathf.Round(work);
 	    return work / mid;
