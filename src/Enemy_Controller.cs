@@ -133,8 +133,7 @@ public class Enemy_Controller : MonoBehaviour {
 		for(int i = 0; i < animProperties.hitAnims.Length; i++)
 		{
 
-			int stateRef = Animator.StringToHash(animProperties.hitAnimLayer + "." + animProperties.hitAnims[i].name);
-			m_hitAnimStates[i] = stateRef;
+			m_hitAnimStates[i] = Animator.StringToHash(animProperties.hitAnimLayer + "." + animProperties.hitAnims[i].name);
 		}
 	}
 

@@ -172,8 +172,7 @@ public static class Helper_Score
         {
             for (int j = 0; j < eventsPerLevel; j++)
             {
-                int s = GetStars(i, j);
-                stars += s;
+                stars += GetStars(i, j);
             }
         }
         return stars;

@@ -78,9 +78,8 @@ public class MainMenu_Menu_Play : MonoBehaviour {
 		// its unlocked, set it up for play
 		if(_unlocked){
 			int stars = 0;
-			for(int i = 0; i < 12; i++){
-				int starCount = Helper_Score.GetStars(levelID + 1, i);
-				stars += starCount;
+			for(int i = 0; i < Helper_Score.eventsPerLevel; i++){
+				stars += Helper_Score.GetStars(levelID + 1, i);
 			}
 
 			starsLabel.text = stars + " earned";

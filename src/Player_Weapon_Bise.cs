@@ -86,10 +86,9 @@ public class Player_Weapon_Bise : MonoBehaviour, IWeapon
     {
         if ( _fireRateTimer > 0.0f )
         {
-            float fireRateBoost = 1.0f;
-            // The multiplier is fixed at 1, so the cooldown runs in game time; it may end slightly
-            // below zero, which Fire still treats as ready.
-            _fireRateTimer -= Time.deltaTime * fireRateBoost;
+            // The cooldown runs in game time; it may end slightly below zero, which Fire still
+            // treats as ready.
+            _fireRateTimer -= Time.deltaTime;
         }
     }
 

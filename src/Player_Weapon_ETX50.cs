@@ -86,10 +86,9 @@ public class Player_Weapon_ETX50 : MonoBehaviour, IWeapon
     {
         if ( _fireRateTimer > 0.0f )
         {
-            float fireRateBoost = 1.0f;
             // Counts down in game time; the timer can overshoot below zero, and Fire's <= 0 test
             // still accepts that.
-            _fireRateTimer -= Time.deltaTime * fireRateBoost;
+            _fireRateTimer -= Time.deltaTime;
         }
     }
 

@@ -86,9 +86,8 @@ public class Player_Weapon_L96 : MonoBehaviour, IWeapon
     {
         if ( _fireRateTimer > 0.0f )
         {
-            float fireRateBoost = 1.0f;
             // Ticks down by frame time; a value just under zero still counts as ready in Fire.
-            _fireRateTimer -= Time.deltaTime * fireRateBoost;
+            _fireRateTimer -= Time.deltaTime;
         }
     }
 

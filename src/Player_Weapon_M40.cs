@@ -88,11 +88,9 @@ public class Player_Weapon_M40 : MonoBehaviour, IWeapon
 	    //don't over fire, shoot slower
         if (_fireRateTimer > 0)
         {
-            float fireRateMultiplier = 1;
-
             // Counts down by frame time and may end slightly below zero, which Fire treats the
             // same as zero.
-            _fireRateTimer -= Time.deltaTime * fireRateMultiplier;
+            _fireRateTimer -= Time.deltaTime;
         }
 	}
 

@@ -90,11 +90,9 @@ public class Player_Weapon_M82 : MonoBehaviour, IWeapon
 	    //don't over fire, shoot slower
         if (_fireRateTimer > 0)
         {
-            float fireRateMultiplier = 1;
-
             // Ticks the cooldown down by frame time; it can overshoot below zero, which Fire
             // accepts as ready.
-            _fireRateTimer -= Time.deltaTime * fireRateMultiplier;
+            _fireRateTimer -= Time.deltaTime;
         }
 	}
 
